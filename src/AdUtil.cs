@@ -278,7 +278,7 @@ public class AdUtil : MonoBehaviour
     public void LoadAdmobRectBanner()
     {
         //方形banner 加载
-        if (AdConst.MobRectBannderId.IsNull())
+        if (AdConst.MobRectBannerId.IsNull())
         {
             Debug.Log("AdMob 方形banner ID 为空 跳过初始化");
             return;
@@ -292,7 +292,7 @@ public class AdUtil : MonoBehaviour
             // never coexist.
             m_MobRectBanner.Destroy();
         }
-        m_MobRectBanner = new BannerView(AdConst.MobRectBannderId, AdSize.MediumRectangle, AdPosition.Center);
+        m_MobRectBanner = new BannerView(AdConst.MobRectBannerId, AdSize.MediumRectangle, AdPosition.Center);
         m_MobRectBanner.OnAdLoaded += OnMobRectBannerLoaded;
         m_MobRectBanner.OnAdFailedToLoad += OnMobRectBannerFailedToLoad;
         m_MobRectBanner.LoadAd(CreateAdRequest());
@@ -337,14 +337,14 @@ public class AdUtil : MonoBehaviour
     private void LoadAdmobBanner()
     {
         //普通banner 底部
-        if (AdConst.MobBannderId.IsNull())
+        if (AdConst.MobBannerId.IsNull())
         {
             Debug.Log("AdMob 普通banner ID 为空 跳过初始化");
             return;
         }
         Debug.Log("AdMob 普通banner 初始化加载");
         // Created only here, at Init. Later retries reload this same view.
-        m_MobBannerView = new BannerView(AdConst.MobBannderId, AdSize.Banner, AdPosition.Bottom);
+        m_MobBannerView = new BannerView(AdConst.MobBannerId, AdSize.Banner, AdPosition.Bottom);
         m_MobBannerView.OnAdLoaded += OnMobBannerLoaded;
         m_MobBannerView.OnAdFailedToLoad += OnMobBannerFailedToLoad;
         m_MobBannerView.LoadAd(CreateAdRequest());
@@ -869,7 +869,7 @@ public class AdUtil : MonoBehaviour
         {
             
             // Waits 10 seconds before fetching a fresh interstitial. The resume runs at once.
-            DelayCallAction.Instance.DelayStart(10f, () =>
+            CoroutineManager.Instance.DelayStart(10f, () =>
             {
                 LoadAdmobInter();
             });
@@ -885,7 +885,7 @@ public class AdUtil : MonoBehaviour
         callbackQueue.Enqueue(() =>
         {
 
-            DelayCallAction.Instance.DelayStart(10f, () =>
+            CoroutineManager.Instance.DelayStart(10f, () =>
             {
                 LoadAdmobInter();
             });
@@ -922,7 +922,7 @@ public class AdUtil : MonoBehaviour
         callbackQueue.Enqueue(() =>
         {
             // 重新加载广告
-            DelayCallAction.Instance.DelayStart(15f, () =>
+            CoroutineManager.Instance.DelayStart(15f, () =>
             {
                 // Retries on the same view 15 seconds later. The view is not rebuilt.
                 m_MobRectBanner.LoadAd(CreateAdRequest());
@@ -953,7 +953,7 @@ public class AdUtil : MonoBehaviour
         IsBottomBannerInitOk = false;
         callbackQueue.Enqueue(() =>
         {
-            DelayCallAction.Instance.DelayStart(20f, () =>
+            CoroutineManager.Instance.DelayStart(20f, () =>
             {
                 // 重新加载广告
                 m_MobBannerView.LoadAd(CreateAdRequest());

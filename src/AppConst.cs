@@ -25,9 +25,20 @@ public class AppConst : MonoBehaviour {
 	public static readonly string VungleId = "YOUR_VUNGLE_APP_ID";
 	public static readonly string[] VungleAdIds = { "YOUR_VUNGLE_DEFAULT_PLACEMENT_ID", "YOUR_VUNGLE_REWARD_PLACEMENT_ID" };
 	public static readonly string UnityRewardPlaceId = "YOUR_ADMOB_REWARD_ID";
+	public static readonly string AdMobAppId = "YOUR_ADMOB_APP_ID";
+	public static readonly string MobRewardAdId = "YOUR_ADMOB_REWARD_VIDEO_ID";
+	public static readonly string GDT_AppId = "YOUR_GDT_APP_ID";
+	public static readonly string GDT_BannerAdId = "YOUR_GDT_BANNER_ID";
+	public static readonly string GDT_CubeAdId = "YOUR_GDT_CUBE_ID";
+	public static readonly string GDT_InterestitialId = "YOUR_GDT_INTERSTITIAL_ID";
 
     /// <summary>
     /// Mutable at runtime, unlike the readonly settings above.
     /// </summary>
     public static bool isPlayAd = false;
 }
+
+/// <summary>
+/// The ad scripts' name for AppConst.
+/// </summary>
+public class AdConst : AppConst { }

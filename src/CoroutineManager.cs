@@ -3,24 +3,10 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Runs actions later, on game time; created on first use.
+/// Runs actions later, on game time.
 /// </summary>
-public class CoroutineManager : MonoBehaviour
+public class CoroutineManager : Singleton<CoroutineManager>
 {
-    private static CoroutineManager m_Instance;
-
-    public static CoroutineManager Instance
-    {
-        get
-        {
-            if (m_Instance == null)
-            {
-                m_Instance = new GameObject("CoroutineManager").AddComponent<CoroutineManager>();
-            }
-            return m_Instance;
-        }
-    }
-
     private class DelayCall
     {
         public float m_Time;

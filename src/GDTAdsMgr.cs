@@ -54,9 +54,9 @@ public class GDTAdsMgr : MonoBehaviour
     {
         #region 广点通
         GDTAD.init(AdConst.GDT_AppId, AdConst.GDT_BannerAdId, AdConst.GDT_CubeAdId, AdConst.GDT_InterestitialId);
-        // The banner, interstitial and cube loads wait 2 DelayCallAction units after GDTAD.init,
+        // The banner, interstitial and cube loads wait 2 seconds of game time after GDTAD.init,
         // so calls made right after Init may find no ad loaded.
-        DelayCallAction.Instance.DelayStart(2, () => 
+        CoroutineManager.Instance.DelayStart(2, () => 
         {
             Debug.Log("广点通 加载广告");
             LoadInterteristalAd();

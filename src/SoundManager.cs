@@ -12,28 +12,15 @@ public enum SoundName
 }
 
 /// <summary>
-/// Plays the game's sound effects; created on first use.
+/// Plays the game's sound effects.
 /// </summary>
-public class SoundManager : MonoBehaviour
+public class SoundManager : Singleton<SoundManager>
 {
-    private static SoundManager m_Instance;
-
-    public static SoundManager Instance
-    {
-        get
-        {
-            if (m_Instance == null)
-            {
-                m_Instance = new GameObject("SoundManager").AddComponent<SoundManager>();
-            }
-            return m_Instance;
-        }
-    }
-
     public AudioSource m_EffectSource;
 
-    void Awake()
+    protected override void Awake()
     {
+        base.Awake();
         m_EffectSource = gameObject.AddComponent<AudioSource>();
     }
 

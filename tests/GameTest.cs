@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -13,6 +14,7 @@ public abstract class GameTest : IDisposable
 {
     readonly StringWriter m_Said = new StringWriter();
     readonly TextWriter m_Console = Console.Out;
+    readonly CultureInfo m_Culture = CultureInfo.CurrentUICulture;
 
     protected GameTest()
     {
@@ -22,7 +24,11 @@ public abstract class GameTest : IDisposable
         Console.SetOut(m_Said);
     }
 
-    public void Dispose() { Console.SetOut(m_Console); }
+    public void Dispose()
+    {
+        Console.SetOut(m_Console);
+        CultureInfo.CurrentUICulture = m_Culture;
+    }
 
     /// <summary>What the game has said since the last call.</summary>
     protected string Said()
