@@ -5,8 +5,8 @@ public class Mission9 : MissionBase {
 
     private void Awake()
     {
-        // The panel is shown only while the IsFixed flag is not saved.
-        if (GameDataManager.GetOpreationData("IsFixed")==false)
+        // The panel is shown only while the light-fixed state is not saved.
+        if (GameDataManager.GetOpreationData("PCM9LightingPanel")==false)
         {
             m_MyPanel.gameObject.SetActive(true);
         }
