@@ -30,9 +30,10 @@ public class Window_Chat : MonoBehaviour, IPointerClickHandler
             GameDataManager.Data.m_SeenChats.Add(id);
             GameDataManager.Save();
         }
-        Window.m_FinishCallBack = null;
-        Window.m_Text.text = GameDataManager.GetText(id);
-        Window.gameObject.SetActive(true);
+        Window_Chat window = Window;
+        window.m_FinishCallBack = null;
+        window.m_Text.text = GameDataManager.GetText(id);
+        window.gameObject.SetActive(true);
     }
 
     /// <summary>
@@ -40,9 +41,10 @@ public class Window_Chat : MonoBehaviour, IPointerClickHandler
     /// </summary>
     public static void SetFinishCallBack(Action callBack)
     {
-        if (Window.gameObject.activeSelf)
+        Window_Chat window = Window;
+        if (window.gameObject.activeSelf)
         {
-            Window.m_FinishCallBack = callBack;
+            window.m_FinishCallBack = callBack;
         }
         else if (callBack != null)
         {
