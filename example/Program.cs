@@ -224,10 +224,13 @@ public static class Program
     {
         foreach (Component c in go.GetComponents<Component>())
         {
-            MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (number == null ? 0 : 1));
+            MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && (x.GetParameters().Length == (number == null ? 0 : 1)
+                || (number == null && x.GetParameters().Length == 1 && x.GetParameters()[0].ParameterType == typeof(Action<bool>))));
             if (m == null) continue;
-            object[] args = number == null ? null : new[] { Convert.ChangeType(number, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
-            m.Invoke(c, args);
+            object[] args = number != null ? new[] { Convert.ChangeType(number, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) }
+                : m.GetParameters().Length == 1 ? new object[] { (Action<bool>)(answer => Console.WriteLine("[callback] " + answer)) } : null;
+            object result = m.Invoke(c, args);
+            if (m.ReturnType != typeof(void)) Console.WriteLine(result);
             return;
         }
         Console.WriteLine(go.name + " has no method " + method);

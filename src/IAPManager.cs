@@ -46,9 +46,4 @@ public class IAPManager : IStoreListener
     {
         Debug.Log("IAP 初始化失败: " + error);
     }
-
-    public void OnPurchaseFailed(Product product, PurchaseFailureReason reason)
-    {
-        Debug.Log("购买失败: " + product.id + " " + reason);
-    }
 }

@@ -21,15 +21,14 @@ namespace GoogleMobileAds.Api
 
     public class AdSize
     {
-        public int Width, Height;
-        public AdSize(int width, int height) { Width = width; Height = height; }
+        public AdSize(int width, int height) { }
         public static readonly AdSize Banner = new AdSize(320, 50);
         public static readonly AdSize MediumRectangle = new AdSize(300, 250);
     }
 
     public enum AdPosition { Bottom, Center }
 
-    public class AdFailedToLoadEventArgs : EventArgs { public string Message; }
+    public class AdFailedToLoadEventArgs : EventArgs { }
 
     public class Reward : EventArgs
     {

@@ -1,13 +1,11 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): the store initialises with the products it is
-// given and answers every purchase unpaid.
+// given.
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine.Purchasing
 {
     public enum ProductType { Consumable }
     public enum InitializationFailureReason { NoProductsAvailable }
-    public enum PurchaseFailureReason { PaymentDeclined }
 
     public class Product
     {
@@ -17,20 +15,17 @@ namespace UnityEngine.Purchasing
     public class ProductCollection
     {
         public Product[] all { get; internal set; }
-        public Product WithID(string id) { return all.FirstOrDefault(p => p.id == id); }
     }
 
     public interface IStoreController
     {
         ProductCollection products { get; }
-        void InitiatePurchase(string productId);
     }
 
     public interface IStoreListener
     {
         void OnInitialized(IStoreController controller);
         void OnInitializeFailed(InitializationFailureReason error);
-        void OnPurchaseFailed(Product product, PurchaseFailureReason reason);
     }
 
     public class ConfigurationBuilder
@@ -47,13 +42,7 @@ namespace UnityEngine.Purchasing
     {
         class Store : IStoreController
         {
-            internal IStoreListener m_Listener;
             public ProductCollection products { get; internal set; }
-            /// <summary>No payment is ever made here.</summary>
-            public void InitiatePurchase(string productId)
-            {
-                m_Listener.OnPurchaseFailed(products.WithID(productId), PurchaseFailureReason.PaymentDeclined);
-            }
         }
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
@@ -63,7 +52,7 @@ namespace UnityEngine.Purchasing
                 listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
                 return;
             }
-            listener.OnInitialized(new Store { m_Listener = listener, products = new ProductCollection { all = builder.m_Products.ToArray() } });
+            listener.OnInitialized(new Store { products = new ProductCollection { all = builder.m_Products.ToArray() } });
         }
     }
 }
