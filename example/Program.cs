@@ -66,8 +66,7 @@ public static class Program
         Add<Mission9>("Mission9", null, m => { m.m_MyPanel = darkRoom.gameObject; m.m_MissionName = MissionName.Mission9; });
         Take(Img("Boltdriver"), "GetBoltdriver", "M9Boltdriver");
         Image vase = Img("Vase");
-        vase.gameObject.AddComponent<GetSetItem>();
-        GetSetItem vaseSlot = vase.GetComponent<GetSetItem>();
+        GetSetItem vaseSlot = vase.gameObject.AddComponent<GetSetItem>();
         vaseSlot.m_OperationName = "TakeVase";
         vaseSlot.m_FirsetGet = true;
         vaseSlot.m_ItemName = vaseSlot.m_NeedItemName = "M9Vase";

@@ -182,8 +182,7 @@ public class RoomTests : GameTest
                 s.GetMagnetBut = magnetBut;
                 s.SpeakerNull = Make<Image>("SpeakerNull", null, false);
             }, false);
-            magnetBut.gameObject.AddComponent<GetOrSetItem>();
-            GetOrSetItem take = magnetBut.GetComponent<GetOrSetItem>();
+            GetOrSetItem take = magnetBut.gameObject.AddComponent<GetOrSetItem>();
             take.m_OperationName = "GetMagnet";
             take.m_GetItemName = new[] { "M9Magnet" };
             take.m_closePop = p;

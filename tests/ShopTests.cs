@@ -34,12 +34,8 @@ public class ShopTests : GameTest
     public void IapSpinnerInitialisesTheStoreAndSpinsWhileLoading()
     {
         Image icon = Make<Image>("LoadingIcon");
-        GameObject mask = new GameObject("IAPLoading");
-        mask.SetActive(false);
-        Image maskImage = mask.AddComponent<Image>();
-        IAPLoading loading = mask.AddComponent<IAPLoading>();
-        loading.loadingIcon = icon;
-        mask.SetActive(true);
+        Image maskImage = null;
+        IAPLoading loading = Make<IAPLoading>("IAPLoading", l => { maskImage = l.gameObject.AddComponent<Image>(); l.loadingIcon = icon; });
         Assert.Equal(new[] { "planc_coin_1", "planc_giftcoin", "planc_coin2", "planc_coin3" }, IAPManager.Instance.m_Controller.products.all.Select(p => p.id));
         Engine.Frame(0.02f);
         Assert.False(icon.gameObject.activeSelf);
