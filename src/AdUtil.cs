@@ -1,5 +1,6 @@
 using GoogleMobileAds.Api;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -38,7 +39,7 @@ public class AdUtil : MonoBehaviour
     private System.Action handleFailed;             //视频广告播放失败回调
 
     //队列回调
-    private Queue<System.Action> callbackQueue = new Queue<Action>();
+    private ConcurrentQueue<System.Action> callbackQueue = new ConcurrentQueue<Action>();
 
     /// <summary>
     /// Purchase state loaded from the "AdSetting" file. It is replaced with an empty dictionary
@@ -117,10 +118,10 @@ public class AdUtil : MonoBehaviour
     void Update()
     {
         // Drains the whole queue each frame. Actions enqueued while draining also run this frame,
-        // because Count is checked again.
-        while (callbackQueue.Count > 0)
+        // because the queue is tried again.
+        Action action;
+        while (callbackQueue.TryDequeue(out action))
         {
-            Action action = callbackQueue.Dequeue();
             action();
         }
 
@@ -829,8 +830,7 @@ public class AdUtil : MonoBehaviour
     {
         switch (result)
         {
-            // Only a finished Unity ad grants the reward. A skip resumes the game without calling
-            // handleFinished.
+            // Only a finished Unity ad grants the reward. A skip answers false and resumes the game.
             case ShowResult.Finished:
                 //"The ad was successfully shown.";
                 if (handleFinished != null)
@@ -842,14 +842,23 @@ public class AdUtil : MonoBehaviour
                 break;
             case ShowResult.Skipped:
                 //"The ad was skipped before reaching the end.";
+                if (handleFinished != null)
+                {
+                    handleFinished(false);
+                }
+                handleFinished = null;
                 ResumeGame();
                 break;
-            // Does not resume here: the failure fallback either starts Vungle, which keeps the
-            // pause, or resumes the game itself.
+            // A reward ad's failure fallback either starts Vungle, which keeps the pause, or
+            // resumes the game itself. An interstitial has no fallback, so it resumes here.
             case ShowResult.Failed:
                 if (handleFailed != null)
                 {
                     handleFailed();
+                }
+                else
+                {
+                    ResumeGame();
                 }
                 handleFailed = null;
                 //"The ad failed to be shown.";
@@ -987,9 +996,12 @@ public class AdUtil : MonoBehaviour
             CoroutineManager.Instance.DelayStart(10f, () =>
             {
                 //赋空 
+                // A video closed without a reward answers false here, 10 seconds after close.
+                if (handleFinished != null)
+                {
+                    handleFinished(false);
+                }
                 handleFinished = null;
-                // Clearing handleFinished here 10 seconds after close drops any reward callback
-                // still pending.
                 RequestRewardBasedVideo();
             });
 

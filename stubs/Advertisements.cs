@@ -1,5 +1,5 @@
 // Stand-in for Unity Ads (UnityEngine.Advertisements): after Initialize every placement is ready
-// on a later frame; a shown ad is watched to the end and reports Finished on a later frame.
+// on a later frame; a shown ad reports Finished on a later frame, unless a test sets NextResult.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -14,6 +14,9 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         static bool s_Ready;
+
+        /// <summary>What the next shown ad reports; it returns to Finished once used.</summary>
+        public static ShowResult NextResult = ShowResult.Finished;
         static Advertisement() { Engine.OnReset += () => s_Ready = false; }
 
         public static bool isSupported { get { return true; } }
@@ -31,11 +34,13 @@ namespace UnityEngine.Advertisements
         public static void Show(string placementId, ShowOptions showOptions)
         {
             s_Ready = false;
+            ShowResult result = NextResult;
+            NextResult = ShowResult.Finished;
             Debug.Log("[Unity Ads] " + (placementId ?? "video") + " shown");
             Engine.Later(() =>
             {
                 s_Ready = true;
-                showOptions.resultCallback?.Invoke(ShowResult.Finished);
+                showOptions.resultCallback?.Invoke(result);
             });
         }
     }

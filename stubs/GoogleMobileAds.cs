@@ -1,5 +1,6 @@
 // Stand-in for the AdMob SDK (GoogleMobileAds.Api): every load succeeds on a later frame through
-// its event, and a shown ad ends on a later frame through its reward and close events.
+// its event, and a shown ad ends on a later frame through its reward and close events (a test may
+// set NextSkipped to have a video closed unrewarded).
 using System;
 using UnityEngine;
 
@@ -87,14 +88,19 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdClosed;
         public void LoadAd(AdRequest request, string adUnitId) { Engine.Later(() => { m_Loaded = true; OnAdLoaded?.Invoke(this, EventArgs.Empty); }); }
         public bool IsLoaded() { return m_Loaded; }
+        /// <summary>Closes the next shown video unrewarded, as a skip does; it returns to false once used.</summary>
+        public bool NextSkipped;
+
         /// <summary>The video is watched to the end: rewarded, then closed.</summary>
         public void Show()
         {
             m_Loaded = false;
+            bool skipped = NextSkipped;
+            NextSkipped = false;
             Debug.Log("[AdMob] rewarded video shown");
             Engine.Later(() =>
             {
-                OnAdRewarded?.Invoke(this, new Reward { Type = "coin", Amount = 1 });
+                if (!skipped) OnAdRewarded?.Invoke(this, new Reward { Type = "coin", Amount = 1 });
                 OnAdClosed?.Invoke(this, EventArgs.Empty);
             });
         }

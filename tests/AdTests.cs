@@ -82,6 +82,11 @@ public class AdTests : GameTest
         Assert.Equal(0, Time.timeScale);
         Engine.Frame(0.02f);
         Assert.Equal(1, Time.timeScale);
+        Advertisement.NextResult = ShowResult.Failed;
+        ads.ShowInterstitialAd();
+        Assert.Contains("[Unity Ads] video shown", Said());
+        Engine.Frame(0.02f);
+        Assert.Equal(1, Time.timeScale);
 
         AdUtil.IsBuyAd = true;
         for (int i = 0; i < AppConst.NormalAdCd + 10; i++) Engine.Frame(1);
@@ -106,7 +111,7 @@ public class AdTests : GameTest
     }
 
     [Fact]
-    public void RewardedVideoCallsBackOnceWatchedOrAtOnceWhenNoneIsReady()
+    public void RewardedVideoCallsBackTrueWhenWatchedAndFalseWhenSkippedOrNoneIsReady()
     {
         AdUtil ads = StartSdk();
         Assert.False(ads.IsRewardAdOk());
@@ -123,6 +128,13 @@ public class AdTests : GameTest
         Engine.Frame(0.02f);
         Assert.True(watched);
         Assert.Equal(1, Time.timeScale);
+        Advertisement.NextResult = ShowResult.Skipped;
+        watched = null;
+        ads.ShowRewardAd(ok => watched = ok);
+        Assert.Contains("[Unity Ads] " + AppConst.UnityRewardPlaceId + " shown", Said());
+        Engine.Frame(0.02f);
+        Assert.False(watched);
+        Assert.Equal(1, Time.timeScale);
 
         ads.ShowRewardAd();
         ads.ShowRewardAd();
@@ -130,6 +142,14 @@ public class AdTests : GameTest
         Assert.False(ads.IsRewardAdOk());
         ads.ShowRewardAd2();
         Assert.Contains("[AdMob] banner YOUR_ADMOB_RECT_BANNER_ID shown", Said());
+
+        Engine.Run(10.1f);
+        RewardBasedVideoAd.Instance.NextSkipped = true;
+        watched = null;
+        ads.ShowRewardAd(ok => watched = ok);
+        Assert.Contains("[AdMob] rewarded video shown", Said());
+        Engine.Run(10.1f);
+        Assert.False(watched);
     }
 
     [Fact]
