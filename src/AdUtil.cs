@@ -995,12 +995,12 @@ public class AdUtil : MonoBehaviour
         {
             CoroutineManager.Instance.DelayStart(10f, () =>
             {
-                //赋空 
                 // A video closed without a reward answers false here, 10 seconds after close.
                 if (handleFinished != null)
                 {
                     handleFinished(false);
                 }
+                //赋空 
                 handleFinished = null;
                 RequestRewardBasedVideo();
             });

@@ -17,7 +17,7 @@ namespace UnityEngine.Advertisements
 
         /// <summary>What the next shown ad reports; it returns to Finished once used.</summary>
         public static ShowResult NextResult = ShowResult.Finished;
-        static Advertisement() { Engine.OnReset += () => s_Ready = false; }
+        static Advertisement() { Engine.OnReset += () => { s_Ready = false; NextResult = ShowResult.Finished; }; }
 
         public static bool isSupported { get { return true; } }
 

@@ -91,7 +91,7 @@ namespace GoogleMobileAds.Api
         /// <summary>Closes the next shown video unrewarded, as a skip does; it returns to false once used.</summary>
         public bool NextSkipped;
 
-        /// <summary>The video is watched to the end: rewarded, then closed.</summary>
+        /// <summary>The video is watched to the end, rewarded, then closed; a skipped one is only closed.</summary>
         public void Show()
         {
             m_Loaded = false;
