@@ -107,7 +107,7 @@ public static class GameDataManager
     /// <summary>
     /// 操作是否完成
     /// </summary>
-    public static bool GetOpreationData(string name)
+    public static bool GetOperationData(string name)
     {
         return GetOperationValue(name) > 0;
     }

@@ -97,7 +97,7 @@ public class GetOrSetItem : OperationBase,IPointerClickHandler
     public virtual void OnPointerClick(PointerEventData eventData)
     {
         Window_Bag m_Bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
-        if (!string.IsNullOrEmpty(m_NeedOperationName) && !GameDataManager.GetOpreationData(m_NeedOperationName))
+        if (!string.IsNullOrEmpty(m_NeedOperationName) && !GameDataManager.GetOperationData(m_NeedOperationName))
         {
             if (!string.IsNullOrEmpty(m_NeedOperatioTextId))
             {

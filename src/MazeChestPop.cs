@@ -22,7 +22,7 @@ public class MazeChestPop : MissionPanelBase
     public override void Init()
     {
         m_Bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
-        if (GameDataManager.GetOpreationData("PCM9UseKMagnet"))
+        if (GameDataManager.GetOperationData("PCM9UseKMagnet"))
         {
             m_ShowCtrol.SetActive(true);
             m_Key.gameObject.SetActive(false);
@@ -30,7 +30,7 @@ public class MazeChestPop : MissionPanelBase
             NextBut.SetActive(true);
             ResetBut.SetActive(true);
         }
-        if (GameDataManager.GetOpreationData("M9KeyOut") || GameDataManager.GetOpreationData("M9CostGold"))
+        if (GameDataManager.GetOperationData("M9KeyOut") || GameDataManager.GetOperationData("M9CostGold"))
         {
             m_MyMagnet.Hide();
             m_ReallyKey.Show();

@@ -6,7 +6,7 @@ public class Mission9 : MissionBase {
     private void Awake()
     {
         // The panel is shown only while the light-fixed state is not saved.
-        if (GameDataManager.GetOpreationData("PCM9LightingPanel")==false)
+        if (GameDataManager.GetOperationData("PCM9LightingPanel")==false)
         {
             m_MyPanel.gameObject.SetActive(true);
         }

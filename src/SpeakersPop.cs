@@ -18,14 +18,14 @@ public class SpeakersPop : BagPopBase {
     public override void Init(params string[] paramter)
     {
         base.Init(paramter);
-        if (GameDataManager.GetOpreationData("OpenTheSpeaker")==true)
+        if (GameDataManager.GetOperationData("OpenTheSpeaker")==true)
         {
             SpeakersBackOpen.gameObject.SetActive(true);
             SpeakersBack.Hide();
             OpenBut.raycastTarget = false;
             GetMagnetBut.raycastTarget = true;
         }
-        if (GameDataManager.GetOpreationData("GetMagnet")==true)
+        if (GameDataManager.GetOperationData("GetMagnet")==true)
         {
             SpeakersBackOpen.gameObject.SetActive(false);
             GetMagnetBut.raycastTarget = false;

@@ -99,7 +99,7 @@ public class RoomTests : GameTest
         Give("Hammer");
         box.OnPointerClick(Pointer);
         Assert.Equal(new[] { "Rope", "Coin" }, GameDataManager.Data.m_BagItems);
-        Assert.True(GameDataManager.GetOpreationData("OpenBox"));
+        Assert.True(GameDataManager.GetOperationData("OpenBox"));
         Assert.Equal(new[] { "PreOpenBox" }, mission.m_Calls);
         Assert.Equal(1, lid.color.a);
         Engine.Run(1.6f);
@@ -195,13 +195,13 @@ public class RoomTests : GameTest
         Assert.Equal(Line("2901"), Tip);
         pop.IWantMagnet();
         Assert.Equal(Line("225"), Chat);
-        Assert.False(GameDataManager.GetOpreationData("OpenTheSpeaker"));
+        Assert.False(GameDataManager.GetOperationData("OpenTheSpeaker"));
         Give("M9Boltdriver");
         pop.IWantMagnet();
         Assert.True(pop.SpeakersBackOpen.gameObject.activeSelf);
         Assert.True(pop.GetMagnetBut.raycastTarget && !pop.OpenBut.raycastTarget);
         Assert.Empty(GameDataManager.Data.m_BagItems);
-        Assert.True(GameDataManager.GetOpreationData("OpenTheSpeaker"));
+        Assert.True(GameDataManager.GetOperationData("OpenTheSpeaker"));
 
         pop.GetMagnetBut.GetComponent<GetOrSetItem>().OnPointerClick(Pointer);
         Assert.Equal(new[] { "M9Magnet" }, GameDataManager.Data.m_BagItems);
@@ -266,7 +266,7 @@ public class RoomTests : GameTest
         Assert.True(maze.m_ShowCtrol.activeSelf && maze.NextBut.activeSelf && maze.ResetBut.activeSelf);
         Assert.False(maze.m_Key.gameObject.activeSelf || maze.OpenBut.raycastTarget);
         Assert.Empty(GameDataManager.Data.m_BagItems);
-        Assert.True(GameDataManager.GetOpreationData("PCM9UseKMagnet"));
+        Assert.True(GameDataManager.GetOperationData("PCM9UseKMagnet"));
 
         right.OnPointerDown(Pointer);
         Engine.Run(1);
@@ -282,7 +282,7 @@ public class RoomTests : GameTest
 
         CloseChat();
         Physics2D.Touch(magnet.gameObject, new GameObject("Exit"));
-        Assert.True(GameDataManager.GetOpreationData("M9KeyOut"));
+        Assert.True(GameDataManager.GetOperationData("M9KeyOut"));
         Assert.Equal(Line("223"), Chat);
         Assert.False(maze.NextBut.activeSelf || maze.ResetBut.activeSelf);
         Engine.Run(0.6f);
@@ -314,12 +314,12 @@ public class RoomTests : GameTest
         Assert.True(m_CW.gameObject.activeSelf);
         Assert.Equal(Line("3001"), m_CW.m_Text.text);
         Assert.Equal(GameDataManager.breakGold[4] - 1, GameDataManager.Gold);
-        Assert.False(GameDataManager.GetOpreationData("M9CostGold"));
+        Assert.False(GameDataManager.GetOperationData("M9CostGold"));
 
         GameDataManager.Gold = GameDataManager.breakGold[4] + 5;
         maze.NextLevel();
         Assert.Equal(5, GameDataManager.Gold);
-        Assert.True(GameDataManager.GetOpreationData("M9CostGold"));
+        Assert.True(GameDataManager.GetOperationData("M9CostGold"));
         Assert.Equal(Line("223"), Chat);
     }
 
@@ -381,7 +381,7 @@ public class RoomTests : GameTest
         Press(panel.IClickRightBut, 3);
         panel.IsFixed();
         Assert.False(flicker.gameObject.activeSelf || panel.gameObject.activeSelf);
-        Assert.True(GameDataManager.GetOpreationData("PCM9LightingPanel"));
+        Assert.True(GameDataManager.GetOperationData("PCM9LightingPanel"));
         Assert.Equal(Line("2902"), Tip);
         float alpha = dark.color.a;
         Engine.Run(2);
@@ -416,9 +416,9 @@ public class RoomTests : GameTest
         Assert.Equal(new[] { 0f, 0f, 0f }, Array.ConvertAll(rings, r => r.eulerAngles.z));
 
         lockPop.Btn_TriggerClick(0);
-        Assert.False(GameDataManager.GetOpreationData("M9LockOpen"));
+        Assert.False(GameDataManager.GetOperationData("M9LockOpen"));
         lockPop.Btn_TriggerClick(2);
-        Assert.True(GameDataManager.GetOpreationData("M9LockOpen"));
+        Assert.True(GameDataManager.GetOperationData("M9LockOpen"));
         Assert.False(lockPop.gameObject.activeSelf);
     }
 
@@ -436,7 +436,7 @@ public class RoomTests : GameTest
         mission.Btn_Next();
         Engine.Frame(0.02f);
         Assert.Equal(9, SceneManager.GetActiveScene().buildIndex);
-        Assert.True(GameDataManager.GetOpreationData("M9Finish"));
+        Assert.True(GameDataManager.GetOperationData("M9Finish"));
         Assert.Equal("9", GameDataManager.Data.m_Settings["Mission1Finish"]);
 
         GameDataManager.SaveOperationData("PCM9LightingPanel");
