@@ -188,7 +188,7 @@ public class AdUtil : MonoBehaviour
         //初始化广点通广告
         GDTAdsMgr.Instance.Init();
         // Resumes the game when a GDT interstitial closes, matching the pause in ShowInterAd.
-        GDTAdsMgr.Instance.OnInterestitialClose = OnGDTInterestitialClose;
+        GDTAdsMgr.Instance.OnInterstitialClose = OnGDTInterstitialClose;
     }
 
     private void InitAdBuyData()
@@ -548,7 +548,7 @@ public class AdUtil : MonoBehaviour
             if (GDTAdsMgr.Instance.IsInterstitialLoadReady())
             {
               
-                GDTAdsMgr.Instance.ShowIntertertalAd();
+                GDTAdsMgr.Instance.ShowInterstitialAd();
 
                 // Time stops while the ad plays. Each network's close or finish handler restores
                 // the time scale.
@@ -604,7 +604,7 @@ public class AdUtil : MonoBehaviour
             }
             else if (GDTAdsMgr.Instance.IsInterstitialLoadReady())
             {
-                GDTAdsMgr.Instance.ShowIntertertalAd();
+                GDTAdsMgr.Instance.ShowInterstitialAd();
 
                 PauseGame1();
                 // Returns before the cooldown reset, so a GDT interstitial on this path leaves
@@ -1102,7 +1102,7 @@ public class AdUtil : MonoBehaviour
     }
     #endregion
 
-    private void OnGDTInterestitialClose()
+    private void OnGDTInterstitialClose()
     {
         ResumeGame();
     }

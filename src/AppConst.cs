@@ -30,7 +30,7 @@ public class AppConst : MonoBehaviour {
 	public static readonly string GDT_AppId = "YOUR_GDT_APP_ID";
 	public static readonly string GDT_BannerAdId = "YOUR_GDT_BANNER_ID";
 	public static readonly string GDT_CubeAdId = "YOUR_GDT_CUBE_ID";
-	public static readonly string GDT_InterestitialId = "YOUR_GDT_INTERSTITIAL_ID";
+	public static readonly string GDT_InterstitialId = "YOUR_GDT_INTERSTITIAL_ID";
 
     /// <summary>
     /// Mutable at runtime, unlike the readonly settings above.

@@ -4,7 +4,7 @@ public class GDTAdsMgr : MonoBehaviour
 {
     # region 单例模式
     private static GDTAdsMgr m_Instance;
-    public System.Action OnInterestitialClose;
+    public System.Action OnInterstitialClose;
     /// <summary>
     /// Runs once, on first use of the type. The object is kept across scene loads, so one manager
     /// serves every scene.
@@ -53,13 +53,13 @@ public class GDTAdsMgr : MonoBehaviour
     public void Init()
     {
         #region 广点通
-        GDTAD.init(AdConst.GDT_AppId, AdConst.GDT_BannerAdId, AdConst.GDT_CubeAdId, AdConst.GDT_InterestitialId);
+        GDTAD.init(AdConst.GDT_AppId, AdConst.GDT_BannerAdId, AdConst.GDT_CubeAdId, AdConst.GDT_InterstitialId);
         // The banner, interstitial and cube loads wait 2 seconds of game time after GDTAD.init,
         // so calls made right after Init may find no ad loaded.
         CoroutineManager.Instance.DelayStart(2, () => 
         {
             Debug.Log("广点通 加载广告");
-            LoadInterteristalAd();
+            LoadInterstitialAd();
             LoadCubeAd();
             LoadBannerAd();
         });
@@ -93,13 +93,13 @@ public class GDTAdsMgr : MonoBehaviour
     /// <summary>
     /// 展示插屏广告
     /// </summary>
-    public void ShowIntertertalAd()
+    public void ShowInterstitialAd()
     {
         #region 广点通
         GDTAD.ShowIntertertalAd();
         #endregion
     }
-    public void LoadInterteristalAd() 
+    public void LoadInterstitialAd() 
     {
         #region 广点通
         GDTAD.LoadInterteristalAd();
@@ -160,9 +160,9 @@ public class GDTAdsMgr : MonoBehaviour
     void InterstitialClose()
     {
         // The null check skips the call when no handler is set.
-        if (OnInterestitialClose != null)
+        if (OnInterstitialClose != null)
         {
-            OnInterestitialClose();
+            OnInterstitialClose();
         }
     }
 }
