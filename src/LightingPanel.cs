@@ -7,8 +7,8 @@ using DG.Tweening;
 /// when both sliders sit on step 3.
 /// </summary>
 public class LightingPanel : LockBase {
-    private int i = 0;
-    private int j = 0;
+    private int leftStep = 0;
+    private int rightStep = 0;
     public GameObject m_LeftLine;
     public Image m_MyLeftBut;
     public GameObject m_RightLine;
@@ -26,10 +26,10 @@ public class LightingPanel : LockBase {
         m_MyLeftBut.raycastTarget = false;
         Invoke("ShowLeft", 0.5f);
 
-        // i counts steps from 0; step 5 moves to the top and then ResetLeft snaps back to 0 after
-        // the tween ends.
-        i++;
-        switch (i)
+        // leftStep counts steps from 0; step 5 moves to the top and then ResetLeft snaps back to 0
+        // after the tween ends.
+        leftStep++;
+        switch (leftStep)
         {
             case 1:
                 m_LeftLine.transform.DOLocalMoveY(19.6f, 0.4f);
@@ -60,8 +60,8 @@ public class LightingPanel : LockBase {
         m_MyRightBut.raycastTarget = false;
         Invoke("ShowRight", 0.5f);
 
-        j++;
-        switch (j)
+        rightStep++;
+        switch (rightStep)
         {
             case 1:
                 m_RightLine.transform.DOLocalMoveY(20.77f, 0.4f);
@@ -87,14 +87,14 @@ public class LightingPanel : LockBase {
     private void ResetLeft()
     {
         m_LeftLine.transform.localPosition = new Vector3(0, 0, 0);
-        i = 0;
+        leftStep = 0;
     }
 
     private void ResetRight()
     {
         // The right line rests at this x offset, so resetting to 0 would shift it sideways.
         m_RightLine.transform.localPosition = new Vector3(-4.059982f, 0, 0);
-        j = 0;
+        rightStep = 0;
     }
     public void ShowLeft()
     {
@@ -110,7 +110,7 @@ public class LightingPanel : LockBase {
         m_SwitchOn.gameObject.SetActive(true);
         // Both counters must equal 3; any other pair resets the sliders and turns the switch back
         // off after 0.4 s.
-        if (i==3 && j==3)
+        if (leftStep==3 && rightStep==3)
         {//找到目标闪烁频率
             //关闭黑色空当 任务完成结束任务
             m_MyDarkRoom.GetComponent<FixLighting>().CancelInvokeFunction();
@@ -125,8 +125,8 @@ public class LightingPanel : LockBase {
             // Only y is tweened back to 0, so x keeps its resting offset.
             m_LeftLine.transform.DOLocalMoveY(0, 0.4f);
             m_RightLine.transform.DOLocalMoveY(0, 0.4f);
-            j = 0;
-            i = 0;
+            rightStep = 0;
+            leftStep = 0;
             Invoke("ControlSwitch",0.4f);
         }
     }

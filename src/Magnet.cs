@@ -12,15 +12,15 @@ public class Magnet : MonoBehaviour
     public Image m_Key;
     public Image StarKey;
     public static Magnet instance;
-    private bool isCoillisonHor=false;
-    private bool isCoillisonVer=false;
+    private bool isCollisionHor=false;
+    private bool isCollisionVer=false;
     public static Magnet Instance { get { return instance; } }
     private void Awake()
     {
         instance = this;
     }
-    public bool IsCillisonHor { get { return isCoillisonHor; } set { isCoillisonHor = value; } }
-    public bool IsCoillisonVer { get { return isCoillisonVer; } set { isCoillisonVer = value; } }
+    public bool IsCollisionHor { get { return isCollisionHor; } set { isCollisionHor = value; } }
+    public bool IsCollisionVer { get { return isCollisionVer; } set { isCollisionVer = value; } }
     
     void OnCollisionEnter2D(Collision2D collision)
     {
@@ -28,12 +28,12 @@ public class Magnet : MonoBehaviour
         // with that wall type.
         if (collision.transform.tag=="ColliderHor")
         {
-            isCoillisonHor = true;
+            isCollisionHor = true;
             Debug.Log("碰到水平的了");
         }
         if (collision.transform.tag == "ColliderVer")
         {
-            isCoillisonVer = true;
+            isCollisionVer = true;
             Debug.Log("碰到竖直的了");
         }
         // Reaching the exit frees the key and saves M9KeyOut, which MazeChestPop.Init reads on
@@ -48,11 +48,11 @@ public class Magnet : MonoBehaviour
     {
         if (collision.transform.tag == "ColliderHor")
         {
-            isCoillisonHor = false;
+            isCollisionHor = false;
         }
         if (collision.transform.tag == "ColliderVer")
         {
-            isCoillisonVer = false;
+            isCollisionVer = false;
         }
     }
     public void IClickNextBut()
