@@ -104,7 +104,7 @@ public class AdUtil : MonoBehaviour
     /// Countdown in seconds until the next interstitial may show. It starts at AdConst.NormalAdCd,
     /// so an interstitial is held back for that long after start.
     /// </summary>
-    public float attackTimer = AdConst.NormalAdCd;
+    public float interstitialCooldown = AdConst.NormalAdCd;
 
     /// <summary>
     /// Set by Update once the countdown reaches zero, and cleared whenever an interstitial starts
@@ -129,17 +129,17 @@ public class AdUtil : MonoBehaviour
         // true through the timer.
         if (IsBuyAd) return;
         //广告间隔检测
-        if (attackTimer > 0)
+        if (interstitialCooldown > 0)
         {
             // Uses scaled time, so the cooldown does not advance while an ad has Time.timeScale at
             // 0.
-            attackTimer -= Time.deltaTime;
+            interstitialCooldown -= Time.deltaTime;
         }
         // Clamps an overshoot to zero. For example, 0.01 left minus a 0.016 frame gives -0.006,
         // which becomes 0 and opens the gate.
-        if (attackTimer < 0)
+        if (interstitialCooldown < 0)
         {
-            attackTimer = 0;
+            interstitialCooldown = 0;
             interstitialOK = true;
         }
     }
@@ -169,11 +169,11 @@ public class AdUtil : MonoBehaviour
 
         m_MobRectSize = AdSize.MediumRectangle;
         // Converts Android-style density-independent units. At 320 dpi the factor is 2.
-        float fpidevice = Screen.dpi / 160f;
+        float dpiScale = Screen.dpi / 160f;
         // Worked example: with canvas scale 1 at 320 dpi this gives 300x250. This size is not
         // passed to the BannerView created in LoadAdmobRectBanner, which uses
         // AdSize.MediumRectangle.
-        m_MobRectSize = new AdSize((int)(600f * NorvarioSDK.Instance.m_RootCanvas.scaleFactor / fpidevice), (int)(500f * NorvarioSDK.Instance.m_RootCanvas.scaleFactor / fpidevice));
+        m_MobRectSize = new AdSize((int)(600f * NorvarioSDK.Instance.m_RootCanvas.scaleFactor / dpiScale), (int)(500f * NorvarioSDK.Instance.m_RootCanvas.scaleFactor / dpiScale));
 
         LoadAdmobRectBanner();//加载方形广告
         LoadAdmobInter();
@@ -513,7 +513,7 @@ public class AdUtil : MonoBehaviour
         //广告检测
         if (!interstitialOK)
         {
-            Debug.Log("插页显示的时间未到->" + attackTimer);
+            Debug.Log("插页显示的时间未到->" + interstitialCooldown);
             return;
         }
 
@@ -552,12 +552,12 @@ public class AdUtil : MonoBehaviour
 
                 // Time stops while the ad plays. Each network's close or finish handler restores
                 // the time scale.
-                PauseGame1();
+                PauseTime();
             }else if (m_MobInterstitial.IsLoaded())
             {
                
                 m_MobInterstitial.Show();
-                PauseGame1();
+                PauseTime();
             }
             else  if (Advertisement.IsReady())
             {
@@ -565,12 +565,12 @@ public class AdUtil : MonoBehaviour
                 {
                     resultCallback = HandleShowResult
                 });
-                PauseGame1();
+                PauseTime();
             }
             else if (Vungle.isAdvertAvailable(AdConst.VungleAdIds[0]))
             {
                 Vungle.playAd(AdConst.VungleAdIds[0]);
-                PauseGame1();
+                PauseTime();
             }
             else
             {
@@ -580,14 +580,14 @@ public class AdUtil : MonoBehaviour
 
             // Reached only when an ad started. This resets the cooldown to its full length.
             interstitialOK = false;
-            attackTimer = AdConst.NormalAdCd;
+            interstitialCooldown = AdConst.NormalAdCd;
         }
         else
         {
             if (m_MobInterstitial.IsLoaded())
             {
                 m_MobInterstitial.Show();
-                PauseGame1();
+                PauseTime();
             }
             else if (Advertisement.IsReady())
             {
@@ -595,18 +595,18 @@ public class AdUtil : MonoBehaviour
                 {
                     resultCallback = HandleShowResult
                 });
-                PauseGame1();
+                PauseTime();
             }
             else if (Vungle.isAdvertAvailable(AdConst.VungleAdIds[0]))
             {
                 Vungle.playAd(AdConst.VungleAdIds[0]);
-                PauseGame1();
+                PauseTime();
             }
             else if (GDTAdsMgr.Instance.IsInterstitialLoadReady())
             {
                 GDTAdsMgr.Instance.ShowInterstitialAd();
 
-                PauseGame1();
+                PauseTime();
                 // Returns before the cooldown reset, so a GDT interstitial on this path leaves
                 // interstitialOK true.
                 Debug.Log("插页全部未准备好 -- 显示广点通广告");
@@ -619,7 +619,7 @@ public class AdUtil : MonoBehaviour
             }
 
             interstitialOK = false;
-            attackTimer = AdConst.NormalAdCd;
+            interstitialCooldown = AdConst.NormalAdCd;
 
         }
     }
@@ -1035,8 +1035,6 @@ public class AdUtil : MonoBehaviour
     /// <param name="args"></param>
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
-        string type = args.Type;
-        double amount = args.Amount;
         Debug.Log("=============admob 激励 奖励=================");
         callbackQueue.Enqueue(() =>
         {
@@ -1114,10 +1112,10 @@ public class AdUtil : MonoBehaviour
         // Marks that a rewarded ad is in progress for AdManager. This flag is not cleared anywhere
         // in this class.
         AdManager.Instance.m_IsRewardRing = true;
-        PauseGame1();
+        PauseTime();
     }
 
-    private void PauseGame1()
+    private void PauseTime()
     {
         Debug.Log("-------------------------PauseGame1-------------Timescale=1");
         // Stops scaled time, which also freezes the interstitial cooldown in Update.

@@ -33,8 +33,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type;
-        public double Amount;
     }
 
     public class BannerView
@@ -100,7 +98,7 @@ namespace GoogleMobileAds.Api
             Debug.Log("[AdMob] rewarded video shown");
             Engine.Later(() =>
             {
-                if (!skipped) OnAdRewarded?.Invoke(this, new Reward { Type = "coin", Amount = 1 });
+                if (!skipped) OnAdRewarded?.Invoke(this, new Reward());
                 OnAdClosed?.Invoke(this, EventArgs.Empty);
             });
         }

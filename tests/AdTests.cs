@@ -91,7 +91,7 @@ public class AdTests : GameTest
         AdUtil.IsBuyAd = true;
         for (int i = 0; i < AppConst.NormalAdCd + 10; i++) Engine.Frame(1);
         Assert.False(ads.interstitialOK);
-        Assert.Equal(AppConst.NormalAdCd, ads.attackTimer);
+        Assert.Equal(AppConst.NormalAdCd, ads.interstitialCooldown);
     }
 
     [Fact]
