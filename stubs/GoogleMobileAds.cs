@@ -31,9 +31,7 @@ namespace GoogleMobileAds.Api
 
     public class AdFailedToLoadEventArgs : EventArgs { }
 
-    public class Reward : EventArgs
-    {
-    }
+    public class Reward : EventArgs { }
 
     public class BannerView
     {
